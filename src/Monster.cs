@@ -7,7 +7,7 @@ public class Monster : MonoBehaviour {
 	public int health = 10;
 	public int damage = 1;
 	public float speed = 1;
-	public float reach = 1;
+	public float reach = 1.5f;
 	public float attackDelay = 1;
 	float attackTimer;
 

@@ -108,6 +108,7 @@ public class Shop : MonoBehaviour {
             case ShopItemType.MONSTER:
                 MonsterManager.Instance.GetMonsterByID(item.monsterID).unlocked = true;
                 MonsterManager.Instance.GetMonsterByID(item.monsterID).hasBough = true;
+                MonsterManager.Instance.UpdateInfo();
                 break;
         }
         // The buttons are rebuilt so that limits and hidden fusion items take effect at once.

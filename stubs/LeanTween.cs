@@ -93,7 +93,7 @@ public static class LeanTween
 			d.set(Ease(d.ease, d.pingPong && d.leg % 2 == 1 ? 1 - t : t));
 			if (t < 1) continue;
 			d.passed = 0;
-			if (d.legs < 0 || ++d.leg < d.legs) continue;
+			if (++d.leg < d.legs || d.legs < 0) continue;
 			d.done = true;
 			tweens.Remove(d);
 			if (d.onComplete != null) d.onComplete();
