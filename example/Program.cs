@@ -15,7 +15,7 @@ public static class Program
 
 	public static void Main(string[] args)
 	{
-		if (args.Contains("--offline")) Application.internetReachability = NetworkReachability.NotReachable;
+		Application.internetReachability = args.Contains("--offline") ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 		Random.InitState(1);
 		Engine.Register("Menu", Menu);
 		Engine.Register("Game", Game);
@@ -25,7 +25,7 @@ public static class Program
 		while (!Application.quit && (line = Console.ReadLine()) != null) Run(line);
 	}
 
-	static void Run(string line)
+	public static void Run(string line)
 	{
 		var w = line.Split(' ');
 		switch (w[0])
@@ -49,9 +49,7 @@ public static class Program
 
 	static void Frame()
 	{
-		var scene = Engine.scene;
-		Engine.Step();
-		if (Engine.scene == scene) return;
+		if (!Engine.Step()) return;
 		Console.WriteLine("Scene: " + Engine.scene);
 		Engine.Step();
 	}
@@ -188,7 +186,7 @@ public static class Program
 		Btn("Back", menu.mainPanel.transform, menu.BackButton);
 		menu.settingsPanel = Window("SettingsPanel", canvas);
 		menu.levelsPanel = Window("LevelsPanel", canvas);
-		for (int i = 1; i <= 3; i++)
+		for (int i = 1; i <= 6; i++)
 		{
 			int level = i;
 			Btn("Level" + i, menu.levelsPanel.transform, () => menu.LoadLevel(level));

@@ -30,7 +30,8 @@ namespace UnityEngine
 			return objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>().ToArray());
 		}
 
-		public static void Step()
+		/// <summary>Runs one frame; true when it ended by loading a scene.</summary>
+		public static bool Step()
 		{
 			foreach (var b in Live().Where(b => !b.started && b.enabled).ToArray()) { b.started = true; Call(b, "Start"); }
 			foreach (var m in new[] { "Update", "FixedUpdate" })
@@ -40,13 +41,14 @@ namespace UnityEngine
 				timed[i] = new KeyValuePair<Object, float>(timed[i].Key, timed[i].Value - Time.deltaTime);
 			foreach (var t in timed.Where(t => t.Value <= 0).ToArray()) { timed.Remove(t); Object.Destroy(t.Key); }
 			Input.clicked = false; Input.key = KeyCode.None;
-			if (pending == null) return;
+			if (pending == null) return false;
 			scene = pending; pending = null;
 			objects.Clear(); timed.Clear(); LeanTween.tweens.Clear();
 			building = true;
 			scenes[scene]();
 			building = false;
 			foreach (var g in objects.Where(g => g.transform.parent == null).ToArray()) Wake(g);
+			return true;
 		}
 
 		internal static void Wake(GameObject g)
@@ -351,6 +353,7 @@ namespace UnityEngine
 		public static void SetFloat(string key, float v) { prefs[key] = v; }
 		public static string GetString(string key, string d = "") { return prefs.TryGetValue(key, out var v) ? (string)v : d; }
 		public static void SetString(string key, string v) { prefs[key] = v; }
+		public static void DeleteAll() { prefs.Clear(); }
 	}
 
 	public class Camera : Behaviour
