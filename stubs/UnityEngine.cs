@@ -168,7 +168,6 @@ namespace UnityEngine
 		T AddComponent<T>(T c) where T : Component { c.gameObject = this; components.Add(c); return c; }
 		public T AddComponent<T>() where T : Component, new() { return AddComponent(new T()); }
 		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public static GameObject Find(string name)
 		{
@@ -180,7 +179,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public bool CompareTag(string t) { return gameObject.tag == t; }
 		internal virtual void Cloned() { }
@@ -262,7 +260,6 @@ namespace UnityEngine
 			return len <= d ? b : a + diff * (d / len);
 		}
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public override string ToString() { return $"({x:0.##}, {y:0.##}, {z:0.##})"; }
 	}
 
 	public struct Vector2
