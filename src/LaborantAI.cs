@@ -36,9 +36,8 @@ public class LaborantAI : MonoBehaviour {
     void SpawnMonster()
     {
         int rand = Random.Range(0,currentLvl);
-        // Walks down from a random index to the first affordable monster; index 0 is never picked
-        // here, so at rand 0 the last choice is kept.
-        for(int i = rand; i > 0 ; i--)
+        // Walks down from a random index to the first affordable monster, down to index 0.
+        for(int i = rand; i >= 0 ; i--)
         {
             lab.currentMonster = MonsterManager.Instance.monsters[i];
             if(lab.currentDNA >= lab.currentMonster.DNACost)

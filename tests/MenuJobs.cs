@@ -85,5 +85,6 @@ public class MenuJobs
 		var fusion = Start.Then("press Buy#2; press Buy#2; press Buy#2; press Buy#1; press Buy#1; show");
 		Assert.DoesNotContain("5 fusion", fusion);
 		Assert.Equal(Laboratory.maxFusion, Laboratory.currentFusion);
+		Assert.Contains("TitanLabel: \"Titan (bought)\"", Start.Then("load Menu; show"));
 	}
 }
