@@ -29,7 +29,7 @@ public class AutoStretchSprite : MonoBehaviour {
         SpriteRenderer sr = GetComponent<SpriteRenderer>();
         
         // Scale is reset first so the sprite bounds are measured at unit scale.
-        transform.localScale = new Vector3(1, 1, 1);
+        transform.localScale = Vector3.one;
 
 
         float width =sr.sprite.bounds.size.x;

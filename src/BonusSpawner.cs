@@ -15,7 +15,7 @@ public class BonusSpawner : MonoBehaviour {
        // Fusion drops when the roll of 0 to 99 is at most type+5, so type 0 gives about a 6%
        // chance.
        Bonus bonus = m.info.type + 5 >= chance  ? fusion : dna;
-       Bonus b = Instantiate(bonus,m.transform.position, m.transform.rotation) as Bonus;
+       Bonus b = Instantiate(bonus,m.transform.position, m.transform.rotation);
        if(b.type == Bonus.BonusType.DNA)
        {
            // A kill of a cheaper monster refunds its full cost; otherwise the two costs are
@@ -33,7 +33,7 @@ public class BonusSpawner : MonoBehaviour {
        {
            // A fusion drop also spawns a DNA bonus worth the defeated monster's full cost.
            b.count = 1;
-           Bonus b2 = Instantiate(dna,m.transform.position, m.transform.rotation) as Bonus;
+           Bonus b2 = Instantiate(dna,m.transform.position, m.transform.rotation);
            b2.count = m.info.DNACost;
        }
     }

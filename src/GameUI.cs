@@ -13,10 +13,10 @@ public class GameUI : MonoBehaviour {
     }
 
     void Update () {
-        substanceBar1.fillAmount = (float)lab1.currentSubstance / (float)lab1.maxSubstance;
-        substanceBar2.fillAmount = (float)lab2.currentSubstance / (float)lab2.maxSubstance;
-        DNABar.fillAmount = (float)lab1.currentDNA / (float)lab1.maxDNA;
+        substanceBar1.fillAmount = (float)lab1.currentSubstance / lab1.maxSubstance;
+        substanceBar2.fillAmount = (float)lab2.currentSubstance / lab2.maxSubstance;
+        DNABar.fillAmount = (float)lab1.currentDNA / lab1.maxDNA;
         // The fusion bar is shared saved state, not owned by either laborant.
-        FusionBar.fillAmount = (float)GameController.Instance.currentFusion / (float)GameController.Instance.maxFusion;
+        FusionBar.fillAmount = (float)GameController.Instance.currentFusion / GameController.Instance.maxFusion;
 	}
 }

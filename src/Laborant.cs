@@ -73,6 +73,6 @@ public class Laborant : MonoBehaviour {
     private void Defeat()
     {
         // Team 1 is the side whose defeat means the player won.
-        GameController.Instance.End(team == 1 ? true : false);
+        GameController.Instance.End(team == 1);
     }
 }

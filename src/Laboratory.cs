@@ -44,7 +44,7 @@ public class Laboratory : MonoBehaviour {
 			// Debug mode fills fusion to the maximum on each setup.
 			currentFusion = maxFusion;
 		}
-		fusionBar.fillAmount = (float)currentFusion / (float)maxFusion;
+		fusionBar.fillAmount = (float)currentFusion / maxFusion;
 		buyButton.gameObject.SetActive(false);
 		preview.Setup(selectedMonster);
 		UpdateButtons();
@@ -98,7 +98,7 @@ public class Laboratory : MonoBehaviour {
 			selectedMonster.hasBough = true;
 			
 			SoundPlayer.Instance.Play(buy);
-			fusionBar.fillAmount = (float)currentFusion / (float)maxFusion;
+			fusionBar.fillAmount = (float)currentFusion / maxFusion;
 			MonsterManager.Instance.UpdateInfo();
 			Setup();
 			buyButton.gameObject.SetActive(false);

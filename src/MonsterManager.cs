@@ -30,7 +30,7 @@ public class MonsterManager : MonoBehaviour {
 	public void SpawnMonster(MonsterInfo info, Vector3 position, Laborant opponent, Laborant self)
 	{
 		position.z = 0;
-		Monster m = Instantiate(info.prefab, position, Quaternion.identity) as Monster;
+		Monster m = Instantiate(info.prefab, position, Quaternion.identity);
 		m.info = info;
 		m.opponent = opponent;
 		m.self = self;
