@@ -9,7 +9,7 @@ public class BonusSpawner : MonoBehaviour {
 	{
 		Instance = this;
 	}
-    public void Spawn(Monster m, Monster self)
+    public void Spawn(Monster m, Monster killer)
     {
        int chance = Random.Range(0,100);
        // Fusion drops when the roll of 0 to 99 is at most type+5, so type 0 gives about a 6%
@@ -20,13 +20,13 @@ public class BonusSpawner : MonoBehaviour {
        {
            // A kill of a cheaper monster refunds its full cost; otherwise the two costs are
            // averaged, e.g. 10 and 20 give 15.
-           if(self.info.DNACost > m.info.DNACost)
+           if(killer.info.DNACost > m.info.DNACost)
            {
                 b.count = m.info.DNACost;
            }
            else
            {
-                b.count = (m.info.DNACost + self.info.DNACost) / 2;
+                b.count = (m.info.DNACost + killer.info.DNACost) / 2;
            }
        }
        if(b.type == Bonus.BonusType.FUSION)

@@ -5,7 +5,7 @@ public class LaborantAI : MonoBehaviour {
     float spawnTimer;
     public int awalableMonstersCount;
     Laborant lab;
-    int currentLvl;
+    int difficulty;
     void Awake()
     {
         lab = GetComponent<Laborant>();
@@ -13,14 +13,14 @@ public class LaborantAI : MonoBehaviour {
 	void Start () {
         spawnTimer = spawnDelay;
         // Difficulty rises every two levels, kept between 1 and the available monster count.
-        currentLvl = LevelsInfo.GetCurrentLevel() / 2;
-        currentLvl = Mathf.Clamp(currentLvl,1, MonsterManager.Instance.monsters.Length);
-        currentLvl = Mathf.Clamp(currentLvl,1, awalableMonstersCount);
+        difficulty = LevelsInfo.GetCurrentLevel() / 2;
+        difficulty = Mathf.Clamp(difficulty,1, MonsterManager.Instance.monsters.Length);
+        difficulty = Mathf.Clamp(difficulty,1, awalableMonstersCount);
         // Each difficulty step shortens the spawn delay by 0.025 seconds, e.g. level 8 gives 2 -
         // 0.1 = 1.9.
-        spawnDelay -= ((0.1f * currentLvl) / 4);
+        spawnDelay -= ((0.1f * difficulty) / 4);
         // Integer division: maxSubstance 100 at step 3 grows by 30, and starts full.
-        lab.maxSubstance += (lab.maxSubstance / 10 * currentLvl); lab.currentSubstance = lab.maxSubstance;
+        lab.maxSubstance += (lab.maxSubstance / 10 * difficulty); lab.currentSubstance = lab.maxSubstance;
     }
 	
 	void Update () {
@@ -35,7 +35,7 @@ public class LaborantAI : MonoBehaviour {
 	}
     void SpawnMonster()
     {
-        int rand = Random.Range(0,currentLvl);
+        int rand = Random.Range(0,difficulty);
         // Walks down from a random index to the first affordable monster, down to index 0.
         for(int i = rand; i >= 0 ; i--)
         {

@@ -21,18 +21,18 @@ public class LaborantUserControl : MonoBehaviour {
             bonuses = Physics2D.CircleCastAll(Camera.main.ScreenToWorldPoint(Input.mousePosition), 1, UnityEngine.Vector2.zero);
             if(bonuses.Length > 0)
             {
-                bool b = false;
-                foreach(var go in bonuses)
+                bool collected = false;
+                foreach(var bonusHit in bonuses)
                 {
-                    if(go.collider.CompareTag("Bonus"))
+                    if(bonusHit.collider.CompareTag("Bonus"))
                     {
-                        go.collider.GetComponent<Bonus>().Collect(lab);
+                        bonusHit.collider.GetComponent<Bonus>().Collect(lab);
 						
-                        b = true;
+                        collected = true;
                     }
                 }
                 // A click that collects any bonus does not also spawn a monster.
-                if(b){
+                if(collected){
                     return;
                 }
             }
